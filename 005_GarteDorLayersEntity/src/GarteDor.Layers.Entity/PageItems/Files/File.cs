@@ -1,0 +1,28 @@
+using System;
+
+namespace GarteDor.Layers.Entity.PageItems.Files
+{
+
+    [Serializable]
+    public enum FileType
+    {
+        img_217x145 = 1,
+        img_960x360 = 2
+    }
+
+    [Serializable]
+    public class File : PageItem
+    {
+        #region Properties
+        public Guid Guid { get; set; }
+        public string Url { get; set; }
+        public string Title { get; set; }
+        public string Description { get; set; }
+        public decimal Size { get; set; }
+        public bool IsPublic { get; set; }
+        public FileType TypeID { get; set; }
+        #endregion
+        #region Constructors
+        #endregion
+    }
+}

@@ -1,0 +1,25 @@
+using System.Configuration;
+
+namespace Common.Helpers
+{
+    /// <summary>
+    /// This class handles setting-related functionality.
+    /// </summary>
+    public class SettingHelper
+    {
+        /// <summary>
+        /// Gets the value of an AppSetting or ConnectionString depending on what key is provided.
+        /// </summary>
+        /// <param name="key">The key of the value</param>
+        /// <returns>The value</returns>
+        public static string GetAppSetting(string key)
+        {
+            string result = string.Empty;
+            if (ConfigurationManager.AppSettings[key] != null)
+                return ConfigurationManager.AppSettings[key].ToString();
+            if (ConfigurationManager.ConnectionStrings[key] != null)
+                return ConfigurationManager.ConnectionStrings[key].ToString();
+            return result;
+        }
+    }
+}
