@@ -50,7 +50,7 @@ namespace GarteDor.Frame.Modules
             if (!HideTitle)
             {
                 Container postComment = new Container();
-                postComment.Tag = ContainerType.H2;
+                postComment.Tag = ContainerType.h2;
                 postComment.InnerText = "Post a comment";
                 FormManager.Add(postComment);
             }

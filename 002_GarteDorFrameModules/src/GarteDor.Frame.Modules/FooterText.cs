@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using GarteDor.Layers.Application;
-using GarteDor.Layers.Application.General;
 using GarteDor.Layers.Entity.General;
 
 namespace GarteDor.Frame.Modules

@@ -7,7 +7,6 @@ using System.Globalization;
 using GarteDor.Frame.Common.Helpers.UI;
 using GarteDor.Layers.Application;
 using GarteDor.Layers.Application.Rates;
-using GarteDor.Layers.Application.General;
 
 namespace GarteDor.Frame.Modules
 {

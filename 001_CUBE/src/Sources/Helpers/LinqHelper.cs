@@ -6,9 +6,9 @@ using System.Web.UI.WebControls;
 
 namespace GarteDor.Frame.Common.Helpers.Class
 {
-    public class ClassCollection
+    public static class ClassCollection
     {
-        public static T Find<T>(List<T> collection, string property, object value)
+        public static T Find<T>(this List<T> collection, string property, object value)
         {
             foreach (T obj in collection)
             {
@@ -19,7 +19,7 @@ namespace GarteDor.Frame.Common.Helpers.Class
             return Activator.CreateInstance<T>();
         }
 
-        public static List<T> FindAll<T>(List<T> collection, string property, object value)
+        public static List<T> FindAll<T>(this List<T> collection, string property, object value)
         {
             List<T> result = new List<T>();
             foreach (T obj in collection)

@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Web.Security;
 using System.Web.SessionState;
-using GarteDor.Frame.Common.Functions;
 
 public class Global : System.Web.HttpApplication
 {

@@ -4,7 +4,6 @@ using System.Web.UI;
 using GarteDor.Layers.Application;
 using GarteDor.Layers.Entity.General;
 using GarteDor.Layers.Entity.Users;
-using GarteDor.Layers.Entity.Controllers;
 using GarteDor.Layers.Entity.PageItems;
 
 namespace GarteDor.Layers.Application.BaseClasses

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GarteDor.Layers.Entity.PageItems.Contents;
 using GarteDor.Layers.Entity.General;
-using GarteDor.Layers.Entity.Documentations;
 using GarteDor.Layers.Core.Provider.PageItems;
 using GarteDor.Layers.Entity.Users;
 using GarteDor.Frame.Common.Helpers.Data;

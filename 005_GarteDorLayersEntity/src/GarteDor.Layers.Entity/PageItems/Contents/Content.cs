@@ -5,11 +5,12 @@ namespace GarteDor.Layers.Entity.PageItems.Contents
     [Serializable]
     public enum ContentType
     {
-        FullText = 1,
-        ShortText = 2,
+        Unknown = 0,
+        PageContent = 1,
+        Text = 2,
         About = 3,
-        CommentWaiting = 4,
-        CommentApproved = 5
+        PendingComment = 4,
+        Comment = 5
     }
 
     [Serializable]

@@ -6,8 +6,9 @@ namespace GarteDor.Layers.Entity.PageItems.Files
     [Serializable]
     public enum FileType
     {
-        img_217x145 = 1,
-        img_960x360 = 2
+        none = 0,
+        Thumb = 1,
+        Image = 2
     }
 
     [Serializable]

@@ -5,7 +5,7 @@ namespace GarteDor.Frame.Common.Helpers.Data
 {
     public static class CacheHelper
     {
-        public static void AddIfNotExists<T, T2>(string key, out T value, T2 provider, string methodName, object[] arguments)
+        public static void AddIfNotExists<T, T2>(string key, out T value, T2 provider, string methodName, params object[] arguments)
         {
             if (Exists(key))
                 value = (T)HttpContext.Current.Cache[key];
