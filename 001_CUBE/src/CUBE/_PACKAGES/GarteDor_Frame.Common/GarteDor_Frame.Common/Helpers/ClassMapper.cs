@@ -37,6 +37,9 @@ namespace GarteDor.Frame.Common.Helpers.Class
         /// <returns>The instance of T</returns>
         public static T ToClass<T>(DataRow dataRow, PropertyInfo[] properties)
         {
+            if (typeof(T).IsEnum)
+                return (T)Enum.ToObject(typeof(T), dataRow[0]);
+
             T result = Activator.CreateInstance<T>();
             foreach (var propertyInfo in properties)
             {
