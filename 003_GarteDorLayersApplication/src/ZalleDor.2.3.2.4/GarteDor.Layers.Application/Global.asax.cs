@@ -43,6 +43,9 @@ public class Global : System.Web.HttpApplication
 
     void Application_BeginRequest(Object sender, EventArgs e)
     {
+        // Extensionless URLs are pages of the website: the page template renders them, Request.RawUrl keeps the URL asked for
+        if (!System.IO.Path.HasExtension(Request.Path))
+            Context.RewritePath("~/Default.aspx");
     }
 
     void Application_EndRequest(Object sender, EventArgs e)
