@@ -5,6 +5,9 @@ using System.Linq;
 using System.Net;
 using System.Text;
 
+// The site's providers are static and share one SqlConnection each: the tests send one request at a time
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace GarteDor.Tests
 {
     /// <summary>

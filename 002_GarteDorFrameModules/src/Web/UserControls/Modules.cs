@@ -285,7 +285,7 @@ namespace GarteDor.Frame.Modules
         /// </summary>
         protected override void OnPreRender(EventArgs e)
         {
-            if (this.Page.ClientScript.IsClientScriptBlockRegistered("readySubMenu"))
+            if (this.Page.ClientScript.IsClientScriptBlockRegistered(typeof(System.Web.UI.Page), "readySubMenu"))
                 this.Page.ClientScript.RegisterClientScriptInclude(typeof(System.Web.UI.Page),
                     "PageGallery.js", this.Page.ClientScript.GetWebResourceUrl(this.GetType(), "GarteDor.Frame.Modules.Gallery.PageGallery.js"));
         }
