@@ -16,6 +16,7 @@ namespace GarteDor.Layers.Application.BaseClasses
             SiteManager.isPostBack = this.IsPostBack;
 
             if (this.IsPostBack) FormManager.FillValues();
+            else FormManager.Form.Clear();
         }
     }
 }

@@ -331,7 +331,8 @@ INSERT INTO Content (Guid, PageGuid, ContentText, ContentTitle, TypeID, Date) VA
     ('c0000000-0000-0000-0000-000000000131', 'b0000000-0000-0000-0000-000000000031', 'The first steps with the engine.', NULL, 2, '2011-04-01'),
     ('c0000000-0000-0000-0000-000000000032', 'b0000000-0000-0000-0000-000000000032', '<p>Version two brings star ratings and a slider.</p>', 'Version two', 1, '2011-07-15'),
     ('c0000000-0000-0000-0000-000000000132', 'b0000000-0000-0000-0000-000000000032', 'What is new in version two.', NULL, 2, '2011-07-15'),
-    ('c0000000-0000-0000-0000-000000000221', 'b0000000-0000-0000-0000-000000000021', 'A tidy engine, thank you.', NULL, 5, '2011-03-20');
+    ('c0000000-0000-0000-0000-000000000221', 'b0000000-0000-0000-0000-000000000021', 'A tidy engine, thank you.', NULL, 5, '2011-03-20'),
+    ('c0000000-0000-0000-0000-000000000222', 'b0000000-0000-0000-0000-000000000021', 'Could it run on a tape machine?', NULL, 5, '2011-04-02');
 
 INSERT INTO [File] (Guid, PageGuid, Url, Title, Description, Size, IsPublic, TypeID) VALUES
     ('f0000000-0000-0000-0000-000000000001', 'b0000000-0000-0000-0000-000000000001', '/Assets/images/webengine.png', 'The web engine', NULL, 1024, 1, 2),
@@ -347,9 +348,11 @@ INSERT INTO Rate (Guid, PageGuid, Value, IP, TypeID, Date) VALUES
     ('a0000000-0000-0000-0000-000000000003', 'b0000000-0000-0000-0000-000000000021', 3, '127.0.0.1', 1, '2011-03-17');
 
 INSERT INTO [User] (Guid, WebsiteGuid, Name, Surname, Email, Website) VALUES
-    ('d0000000-0000-0000-0000-000000000001', '5a1e0c3d-7f42-4b8e-9d26-0c8b3e1f6a71', 'Grace', 'Hopper', 'grace@example.org', 'http://example.org');
+    ('d0000000-0000-0000-0000-000000000001', '5a1e0c3d-7f42-4b8e-9d26-0c8b3e1f6a71', 'Grace', 'Hopper', 'grace@example.org', 'http://example.org'),
+    ('d0000000-0000-0000-0000-000000000002', '5a1e0c3d-7f42-4b8e-9d26-0c8b3e1f6a71', 'Alan', 'Turing', 'alan@example.org', 'javascript:alert(1)');
 INSERT INTO UserPageItem (UserGuid, PageItemGuid) VALUES
-    ('d0000000-0000-0000-0000-000000000001', 'c0000000-0000-0000-0000-000000000221');
+    ('d0000000-0000-0000-0000-000000000001', 'c0000000-0000-0000-0000-000000000221'),
+    ('d0000000-0000-0000-0000-000000000002', 'c0000000-0000-0000-0000-000000000222');
 
 INSERT INTO Project (Guid, WebsiteGuid, Title, Content, Category, Date) VALUES
     ('90000000-0000-0000-0000-000000000001', '5a1e0c3d-7f42-4b8e-9d26-0c8b3e1f6a71', 'WebEngine', 'A page engine over stored procedures.', 'Web', '2011-03-14'),
