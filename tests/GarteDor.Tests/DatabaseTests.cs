@@ -31,6 +31,17 @@ namespace GarteDor.Tests
         }
 
         [Fact]
+        public void SelectRecentPageReturnsTheNewestPagesUpToCount()
+        {
+            GeneralProvider provider = new GeneralProvider();
+
+            List<Page> pages = provider.selectRecentPage(provider.selectWebsite(null), 2);
+
+            Assert.Equal(new[] { "VersionTwo", "Guestbook" }, pages.Select(p => p.Title));
+            Assert.Equal("/VersionTwo", pages[0].Url);
+        }
+
+        [Fact]
         public void InsertContentReturnsTheStoredRowThatSelectContentByPageReadsBack()
         {
             ContentProvider provider = new ContentProvider();
