@@ -31,6 +31,20 @@ namespace GarteDor.Tests
         }
 
         [Fact]
+        public void SelectPageByUrlFindsPagesBelowTheSecondLevelAndIgnoresTheQuery()
+        {
+            Website website = new GeneralProvider().selectWebsite(null);
+            Page webEngine = website.Pages[1].ChildPages[0];
+            Page docs = new Page { Title = "Docs", ParentPage = webEngine };
+            webEngine.ChildPages.Add(docs);
+
+            Assert.Same(docs, website.SelectPageByUrl("/Projects/WebEngine/Docs"));
+            Assert.Same(docs, website.SelectPageByUrl("/Docs"));
+            website.RawUrl = "/Projects/WebEngine?ref=mail";
+            Assert.Same(webEngine, website.CurrentPage);
+        }
+
+        [Fact]
         public void SelectRecentPageReturnsTheNewestPagesUpToCount()
         {
             GeneralProvider provider = new GeneralProvider();
@@ -88,6 +102,7 @@ namespace GarteDor.Tests
             Assert.Equal(Common.General.PageEnum.Projects, website.SelectPage("/Projects").Type);
             Assert.Equal(new[] { "PhotoAlbum", "WebEngine" }, website.Projects.Select(p => p.Title));
             Assert.Equal(new DateTime(2011, 5, 2), website.Projects[0].Date);
+            RequestContext.Run("http://127.0.0.1/Projects?ref=mail", () => Assert.Equal("/Projects", website.CurrentPage.Url));
         }
     }
 }

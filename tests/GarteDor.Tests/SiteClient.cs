@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Text;
+using System.Web;
 
 // The site's providers are static and share one SqlConnection each: the tests send one request at a time
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -49,6 +52,29 @@ namespace GarteDor.Tests
             {
                 Xunit.Assert.Equal(HttpStatusCode.OK, response.StatusCode);
                 return reader.ReadToEnd();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Runs a test inside an HttpContext of the given URL. Building one hands Mono's ConfigurationManager to System.Web,
+    /// which no longer reads the tests' App.config: the client configuration is put back afterwards.
+    /// </summary>
+    public static class RequestContext
+    {
+        public static void Run(string url, Action test)
+        {
+            FieldInfo configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+            object clientConfiguration = configSystem.GetValue(null);
+            HttpContext.Current = new HttpContext(new HttpRequest("", url, new Uri(url).Query.TrimStart('?')), new HttpResponse(TextWriter.Null));
+            try
+            {
+                test();
+            }
+            finally
+            {
+                HttpContext.Current = null;
+                configSystem.SetValue(null, clientConfiguration);
             }
         }
     }

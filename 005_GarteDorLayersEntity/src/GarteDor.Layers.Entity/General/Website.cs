@@ -12,7 +12,7 @@ namespace GarteDor.Layers.Entity.General
         public Guid Guid => new Guid(SettingHelper.GetAppSetting("WebsiteGuid"));
         public List<Page> PageQueue { get; set; }
         public List<Page> Pages { get; set; }
-        public Page CurrentPage => SelectPageByUrl(RawUrl);
+        public Page CurrentPage => SelectPageByUrl(RawUrl.Split('?')[0]);
         public string Name { get; set; }
         public string Url { get; set; }
         public string Description { get; set; }
@@ -46,7 +46,9 @@ namespace GarteDor.Layers.Entity.General
             {
                 if (p.Url == (Page.Url + ChildUrl))
                     return p;
-                page = SelectChildPage(p, ChildUrl);
+                page = SelectChildPage(p, (Page.Url + ChildUrl).StartsWith(p.Url + "/") ? (Page.Url + ChildUrl).Substring(p.Url.Length) : ChildUrl);
+                if (page != null)
+                    return page;
             }
             return page;
         }

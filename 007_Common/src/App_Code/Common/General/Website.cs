@@ -47,7 +47,7 @@ namespace Common.General
         {
             get
             {
-                return SelectPage(HttpContext.Current.Request.RawUrl);
+                return SelectPage(HttpContext.Current.Request.RawUrl.Split('?')[0]);
             }
         }
 
