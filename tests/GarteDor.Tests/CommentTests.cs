@@ -41,9 +41,10 @@ namespace GarteDor.Tests
             html = postComment(ada, html, "Ada Lovelace", "http://ada.example.org", "First note");
             postComment(ada, html, "Ada Lovelace", "http://ada.example.org", "Second note");
             SiteClient charles = new SiteClient();
-            postComment(charles, charles.Get("/Articles/GettingStarted"), "Charles Babbage", "", "Third note");
+            string posted = postComment(charles, charles.Get("/Articles/GettingStarted"), "Charles Babbage", "", "Third note");
 
             Assert.Matches(@"<h2>\s*0 Comments\s*</h2>", html);
+            Assert.Contains("name=\"ctl00$Main$Website\"", posted);
             List<Content> comments = new ContentProvider().selectContentByPage(gettingStarted).FindAll("TypeID", ContentType.PendingComment);
             Assert.Equal(new[] { "First note", "Second note", "Third note" }, comments.Select(c => c.ContentText));
             List<User> users = new UserProvider().selectUserByPage(gettingStarted);

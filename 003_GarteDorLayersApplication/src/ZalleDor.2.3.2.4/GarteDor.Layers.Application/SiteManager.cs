@@ -13,7 +13,11 @@ namespace GarteDor.Layers.Application
     {
         #region Website Collections
 
-        public static bool isPostBack { get; set; }
+        public static bool isPostBack
+        {
+            get { return HttpContext.Current.Items["isPostBack"] is bool && (bool)HttpContext.Current.Items["isPostBack"]; }
+            set { HttpContext.Current.Items["isPostBack"] = value; }
+        }
 
         public static Website Website
         {

@@ -23,6 +23,8 @@ namespace GarteDor.Layers.Application.BaseClasses
         }
         protected override void OnPreRender(EventArgs e)
         {
+            base.OnPreRender(e);
+
             this.Page.ClientScript.RegisterStartupScript(typeof(System.Web.UI.Page), "pageready", string.Format("var PageGuid = '{0}';", SiteManager.Website.CurrentPage.Guid), true);
         }
 

@@ -65,6 +65,8 @@ namespace GarteDor.Layers.Application.UITools
             foreach (KeyValuePair<Control, string> item in Form)
                 if (!string.IsNullOrEmpty(HttpContext.Current.Request.Form[item.Key.UniqueID]))
                     form.Add(item.Key, HttpContext.Current.Request.Form[item.Key.UniqueID]);
+                else
+                    form.Add(item.Key, string.Empty);
 
             Form = form;
         }
