@@ -64,7 +64,7 @@ namespace GarteDor.Frame.Modules
             CssHelper.AddCss(Page.ClientScript.GetWebResourceUrl(this.GetType(), "GarteDor.Frame.Modules.Rating.StarRating.star.css"), Page);
 
             Page.ClientScript.RegisterClientScriptInclude(typeof(Page), "star.js", Page.ClientScript.GetWebResourceUrl(this.GetType(), "GarteDor.Frame.Modules.Rating.StarRating.star.js"));
-            Page.ClientScript.RegisterStartupScript(typeof(Page), "starready", String.Format(script, Page.ClientScript.GetWebResourceUrl(this.GetType(), "GarteDor.Frame.Modules.Rating.StarRating.star.png"), AjaxRatePage, rate.ToString()), true);
+            Page.ClientScript.RegisterStartupScript(typeof(Page), "starready", String.Format(script, Page.ClientScript.GetWebResourceUrl(this.GetType(), "GarteDor.Frame.Modules.Rating.StarRating.star.png"), AjaxRatePage, rate.ToString(CultureInfo.InvariantCulture)), true);
         }
 
         protected override void RenderContents(HtmlTextWriter output)

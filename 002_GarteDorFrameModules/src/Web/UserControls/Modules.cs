@@ -68,8 +68,10 @@ namespace GarteDor.Frame.Modules
         {
             base.OnLoad(e);
 
+            currentPage = SiteManager.Website.CurrentPage;
+
             if (Pages == null && string.IsNullOrEmpty(PageUrl))
-                Pages = SiteManager.Website.CurrentPage.ChildPages;
+                Pages = currentPage.ChildPages;
             else if (!string.IsNullOrEmpty(PageUrl))
             {
                 currentPage = SiteManager.Website.SelectPageByUrl(PageUrl); 
