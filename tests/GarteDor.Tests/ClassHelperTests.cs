@@ -1,7 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
 using GarteDor.Frame.Common.Helpers.Class;
+using GarteDor.Frame.Common.Helpers.Data;
+using GarteDor.Frame.Common.UITools;
 using GarteDor.Layers.Entity.General;
 using Xunit;
 
@@ -9,6 +15,12 @@ namespace GarteDor.Tests
 {
     public class ClassHelperTests
     {
+        private class Rating
+        {
+            public string Name { get; set; }
+            public int? Value { get; set; }
+        }
+
         private static DataTable pageTypes()
         {
             DataTable table = new DataTable();
@@ -44,6 +56,42 @@ namespace GarteDor.Tests
             Assert.Equal("Projects", types[0].Name);
             Assert.Equal(0, types[0].ParentID);
             Assert.Equal(2, types[1].ParentID);
+        }
+
+        [Fact]
+        public void ToDataTableStoresNullsAsDbNullInNullableColumns()
+        {
+            DataTable table = ClassMapper.ToDataTable(new List<Rating> { new Rating { Name = "Ada", Value = 4 }, new Rating() });
+
+            Assert.Equal(typeof(int), table.Columns["Value"].DataType);
+            Assert.Equal(4, table.Rows[0]["Value"]);
+            Assert.Equal(DBNull.Value, table.Rows[1]["Value"]);
+            Assert.Equal(DBNull.Value, table.Rows[1]["Name"]);
+        }
+
+        [Fact]
+        public void SessionGetOfAMissingStringGivesNull()
+        {
+            RequestContext.Run("http://127.0.0.1/", () =>
+            {
+                SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer("test", new SessionStateItemCollection(),
+                    new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+                Assert.Null(SessionHelper.Get<string>("missing"));
+            });
+        }
+
+        [Fact]
+        public void HiddenContainerRendersNothing()
+        {
+            Container container = new Container { Tag = ContainerType.h2, InnerText = "Post a comment" };
+            StringWriter visible = new StringWriter(), hidden = new StringWriter();
+
+            container.RenderControl(new HtmlTextWriter(visible));
+            container.Visible = false;
+            container.RenderControl(new HtmlTextWriter(hidden));
+
+            Assert.Contains("<h2", visible.ToString());
+            Assert.Equal("", hidden.ToString());
         }
 
         [Fact]

@@ -35,7 +35,7 @@ namespace GarteDor.Frame.Common.Helpers.Data
 
         public static bool Get<T>(string key, out T value)
         {
-            value = Activator.CreateInstance<T>();
+            value = default(T);
             if (!Exists(key))
                 return false;
 

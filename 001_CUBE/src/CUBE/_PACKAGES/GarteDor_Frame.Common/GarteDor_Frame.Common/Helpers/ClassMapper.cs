@@ -78,7 +78,7 @@ namespace GarteDor.Frame.Common.Helpers.Class
 
             foreach (PropertyInfo propertyInfo in properties)
             {
-                DataColumn column = new DataColumn(propertyInfo.Name, propertyInfo.PropertyType);
+                DataColumn column = new DataColumn(propertyInfo.Name, Nullable.GetUnderlyingType(propertyInfo.PropertyType) ?? propertyInfo.PropertyType);
                 table.Columns.Add(column);
             }
 
@@ -139,7 +139,7 @@ namespace GarteDor.Frame.Common.Helpers.Class
             DataRow dataRow = datatable.NewRow();
 
             foreach (var propertyInfo in properties)
-                dataRow[propertyInfo.Name] = propertyInfo.GetValue(item, null);
+                dataRow[propertyInfo.Name] = propertyInfo.GetValue(item, null) ?? DBNull.Value;
 
             return dataRow;
         }

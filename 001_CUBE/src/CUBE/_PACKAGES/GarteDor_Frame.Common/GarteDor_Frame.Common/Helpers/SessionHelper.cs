@@ -29,7 +29,7 @@ namespace GarteDor.Frame.Common.Helpers.Data
         public static T Get<T>(string key)
         {
             if (!Exists(key))
-                HttpContext.Current.Session[key] = Activator.CreateInstance<T>();
+                HttpContext.Current.Session[key] = typeof(T).GetConstructor(Type.EmptyTypes) == null ? default(T) : Activator.CreateInstance<T>();
 
             return (T)HttpContext.Current.Session[key];
         }

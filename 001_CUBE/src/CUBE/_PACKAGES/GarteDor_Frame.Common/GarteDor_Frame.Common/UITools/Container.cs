@@ -68,6 +68,9 @@ namespace GarteDor.Frame.Common.UITools
         /// </summary>
         public override void RenderControl(HtmlTextWriter writer)
         {
+            if (!this.Visible)
+                return;
+
             // property management
             writer.AddAttribute("id", this.ID);
             writer.AddAttribute("style", this.Style.Value);
