@@ -42,11 +42,12 @@ namespace GarteDor.Layers.Entity.General
         private Page SelectChildPage(Page Page, string ChildUrl)
         {
             Page page = null;
+            string url = Page.Url + ChildUrl;
             foreach (Page p in Page.ChildPages)
             {
                 if (p.Url == (Page.Url + ChildUrl))
                     return p;
-                page = SelectChildPage(p, (Page.Url + ChildUrl).StartsWith(p.Url + "/") ? (Page.Url + ChildUrl).Substring(p.Url.Length) : ChildUrl);
+                page = SelectChildPage(p, url.StartsWith(p.Url + "/") ? url.Substring(p.Url.Length) : ChildUrl);
                 if (page != null)
                     return page;
             }
