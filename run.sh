@@ -6,8 +6,8 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 
-SITE=$PWD/002_GarteDorFrameModules/src/Web
-SCHEMA=004_GarteDorLayersCore/src/Dev/Layers/GarteDor.Layers.Core/Database/GarteDor.sql
+SITE=$PWD/src/Web
+SCHEMA=src/GarteDor.Layers.Core/Database/GarteDor.sql
 HTTP_PORT=${HTTP_PORT:-18080}
 FASTCGI_PORT=${FASTCGI_PORT:-19000}
 # the database stand-in listens where the site's ConnectionString setting points

@@ -10,7 +10,7 @@ namespace GarteDor.Tests
 {
     public class ModuleTests
     {
-        private static readonly string modules = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../002_GarteDorFrameModules/src/GarteDor.Frame.Modules");
+        private static readonly string modules = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../src/GarteDor.Frame.Modules");
 
         [Fact]
         public void PostedRateChangesThePageAverage()
