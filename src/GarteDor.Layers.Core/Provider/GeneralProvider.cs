@@ -37,7 +37,6 @@ namespace GarteDor.Layers.Core.Provider
             selectPage(webPage, website);
             Database.close();
 
-            website.Pages = new List<Page>();
             website.Pages = webPage.ChildPages;
 
             foreach (Page page in website.Pages)
@@ -69,11 +68,10 @@ namespace GarteDor.Layers.Core.Provider
 
             foreach (DataRow row in dtable.Rows)
             {
-                Page t = new Page();
-                t = ClassMapper.ToClass<Page>(row);
-                t.ParentPage = page;
-                page.ChildPages.Add(t);
-                selectPage(t, website);
+                Page childPage = ClassMapper.ToClass<Page>(row);
+                childPage.ParentPage = page;
+                page.ChildPages.Add(childPage);
+                selectPage(childPage, website);
             }
         }
 

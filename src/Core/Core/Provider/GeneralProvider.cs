@@ -36,7 +36,6 @@ namespace Core.Provider
                 selectPage(page, website);
                 selectProjects(website);
                 _database.close();
-                website.Pages = new List<Page>();
                 website.Pages = page.ChildPages;
             }
             return website;
