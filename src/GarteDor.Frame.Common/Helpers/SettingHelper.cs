@@ -7,13 +7,12 @@ namespace GarteDor.Frame.Common.Helpers
     {
         public static String GetAppSetting(String key)
         {
-            string value = string.Empty;
             if (ConfigurationManager.AppSettings[key] != null)
-                return ConfigurationManager.AppSettings[key].ToString();
+                return ConfigurationManager.AppSettings[key];
             else if (ConfigurationManager.ConnectionStrings[key] != null)
                 return ConfigurationManager.ConnectionStrings[key].ToString();
 
-            return value;
+            return string.Empty;
         }
     }
 }

@@ -14,12 +14,11 @@ namespace Common.Helpers
         /// <returns>The value</returns>
         public static string GetAppSetting(string key)
         {
-            string result = string.Empty;
             if (ConfigurationManager.AppSettings[key] != null)
-                return ConfigurationManager.AppSettings[key].ToString();
+                return ConfigurationManager.AppSettings[key];
             if (ConfigurationManager.ConnectionStrings[key] != null)
                 return ConfigurationManager.ConnectionStrings[key].ToString();
-            return result;
+            return string.Empty;
         }
     }
 }
