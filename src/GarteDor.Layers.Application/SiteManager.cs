@@ -76,16 +76,12 @@ namespace GarteDor.Layers.Application
 
         public static PageType FindPageTypeByID(int ID)
         {
-            PageType pageType = ClassCollection.Find<PageType>(PageTypes, "ID", ID);
-
-            return pageType;
+            return ClassCollection.Find(PageTypes, "ID", ID);
         }
 
         public static WebsiteSetting FindWebsiteSettingByKey(string key)
         {
-            WebsiteSetting websitesetting = ClassCollection.Find<WebsiteSetting>(WebsiteSetting, "Key", key);
-
-            return websitesetting;
+            return ClassCollection.Find(WebsiteSetting, "Key", key);
         }
         #endregion
     }
