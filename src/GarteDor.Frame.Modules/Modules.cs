@@ -507,10 +507,7 @@ namespace GarteDor.Frame.Modules
         }
         protected override void RenderContents(HtmlTextWriter output)
         {
-            StringBuilder s = new StringBuilder();
-            HtmlTextWriter textWriter = new HtmlTextWriter(new StringWriter(s, CultureInfo.InvariantCulture));
             this.GenerateSlider(output);
-            output.Write(s.ToString());
         }
         #endregion
     }

@@ -69,12 +69,7 @@ namespace GarteDor.Frame.Modules
 
         protected override void RenderContents(HtmlTextWriter output)
         {
-            StringBuilder sbControl = new StringBuilder();
-            HtmlTextWriter htmlWriter = new HtmlTextWriter(new StringWriter(sbControl, CultureInfo.InvariantCulture));
-
             generateStarRate(output);
-
-            output.Write(sbControl.ToString());
         }
     }
 }
