@@ -45,7 +45,7 @@ namespace GarteDor.Layers.Entity.General
             string url = Page.Url + ChildUrl;
             foreach (Page p in Page.ChildPages)
             {
-                if (p.Url == (Page.Url + ChildUrl))
+                if (p.Url == url)
                     return p;
                 page = SelectChildPage(p, url.StartsWith(p.Url + "/") ? url.Substring(p.Url.Length) : ChildUrl);
                 if (page != null)
